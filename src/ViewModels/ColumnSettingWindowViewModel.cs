@@ -3,7 +3,6 @@
  * the constructor does no setup.
  */
 using I4Framework;
-using Prism.Commands;
 using Prism.Mvvm;
 using System.Collections.ObjectModel;
 using TCoreAPI;

@@ -13,7 +13,6 @@ using Puzzle.Predefine.Domains.Services.Order;
 using Puzzle.Predefine.Enums.Services;
 using Puzzle.Predefine.Interfaces.Services;
 using Puzzle.Predefine.Interfaces.Services.Order;
-using Prism.Commands;
 using Prism.Mvvm;
 using System;
 using System.Collections.Generic;
