@@ -667,7 +667,7 @@ namespace RealtimeFund.ViewModels
         /// Does no setup; SetServiceEvents must run before any query, because it fills
         /// _orderServices and _gobalSetting.
         /// </summary>
-        public RealtimeFundViewModel(IOrderService orderServices)
+        public RealtimeFundViewModel()
         {
             
         }
