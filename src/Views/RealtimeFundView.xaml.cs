@@ -406,7 +406,9 @@ namespace RealtimeFund.Views
 
         public void ChangeGridVisibleByRecord()
         {
-
+            // 依欄位設定視窗的記錄顯示或隱藏欄位
+            foreach (ColumnData row in ColumnSettingWindowViewModel.colDatas)
+                ColumnSettingWindowView.SetGridVisible(row.Name, row.Visible, this);
         }
 
         private void OnSetTopic(string strTopic, int lParam, string strParam, object pvParam)
@@ -683,6 +685,13 @@ namespace RealtimeFund.Views
             }
             if (list_menuItem2.Count == 0)
             {
+                // 欄位設定視窗 (subitem_Click, Tag 1)
+                MenuItem item_columnSetting = new MenuItem();
+                item_columnSetting.Header = I4Framework.Func.GetResource("RealtimeFund.Title.k00", "Column Setting").ToString();
+                item_columnSetting.Tag = 1;
+                item_columnSetting.Click += subitem_Click;
+                list_menuItem2.Add(item_columnSetting);
+
                 // The default interval is 0, which means auto-refresh is off until some setting
                 // says otherwise.
                 int refeshTime = 0;
