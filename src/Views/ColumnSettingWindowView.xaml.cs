@@ -171,6 +171,10 @@ namespace RealtimeFund.Views
                                     parent.TotalEquity.Visibility = row.Visible ? Visibility.Visible : Visibility.Collapsed;
                                     RealtimeFundView.setting_TotalEquity = row.Visible ? "1" : "0";
                                     break;
+                                case "Risk":
+                                    parent.Risk.Visibility = row.Visible ? Visibility.Visible : Visibility.Collapsed;
+                                    RealtimeFundView.setting_Risk = row.Visible ? "1" : "0";
+                                    break;
                                 case "MarketPremium":
                                     parent.MarketPremium.Visibility = row.Visible ? Visibility.Visible : Visibility.Collapsed;
                                     RealtimeFundView.setting_MarketPremium = row.Visible ? "1" : "0";
