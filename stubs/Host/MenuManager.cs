@@ -32,12 +32,7 @@ namespace RealtimeFundHost
             return "MainMenu";
         }
 
-        IMenuManager IMenuManagerFactory.FetchMenuManager(string name)
-        {
-            return FetchMenuManager(name);
-        }
-
-        public MenuManager FetchMenuManager(string name)
+        public IMenuManager FetchMenuManager(string name)
         {
             MenuManager menuManager;
             if (!menuManagers.TryGetValue(name, out menuManager))

@@ -48,7 +48,7 @@ namespace RealtimeFundHost
             module.RegisterTypes(container);
             module.OnInitialized(container);
 
-            Window main = CreateMainWindow(menuManagerFactory.FetchMenuManager(menuManagerFactory.GetMainMenuName()), gobalSetting, quoteService);
+            Window main = CreateMainWindow((MenuManager)menuManagerFactory.FetchMenuManager(menuManagerFactory.GetMainMenuName()), gobalSetting, quoteService);
             app.MainWindow = main;
             app.Run(main);
         }
