@@ -2,13 +2,14 @@
  * The host example: does the host trading program's part for RealtimeFund. It registers the
  * stand-in services, starts the module, loads the module's strings and the theme's brushes, and
  * shows a main window whose menu opens each registered panel in a window of its own and chooses
- * the margin format.
+ * the margin format. It passes the column-setting dialog's changes on to every open panel.
  */
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using CommonServiceLocator;
+using I4Framework.Define;
 using Puzzle.Interfaces.Infrastructure;
 using Puzzle.Predefine.Domains.Menu;
 using Puzzle.Predefine.Enums.Services;
@@ -21,7 +22,7 @@ using RealtimeFund;
 
 namespace RealtimeFundHost
 {
-    public static class Program
+    public class Program
     {
         [STAThread]
         public static void Main()
@@ -47,10 +48,20 @@ namespace RealtimeFundHost
             RealtimeFundModule module = new RealtimeFundModule();
             module.RegisterTypes(container);
             module.OnInitialized(container);
+            I4Framework.Func.RegisterMessage(new Program(), "RealtimeFund_ChangeColumnShowHide");
 
             Window main = CreateMainWindow((MenuManager)menuManagerFactory.FetchMenuManager(menuManagerFactory.GetMainMenuName()), gobalSetting, quoteService);
             app.MainWindow = main;
             app.Run(main);
+        }
+
+        /// <summary>
+        /// Registered for RealtimeFund_ChangeColumnShowHide: a change made in a panel's
+        /// column-setting dialog goes on to every open panel.
+        /// </summary>
+        public void OnFrameworkMessageEx(object sender, MessageType MsgType, object MsgData, object Group)
+        {
+            I4Framework.Func.SendMessage(this, MessageType.FromMain, null, "RealtimeFundView_ChangeColumnShowHide");
         }
 
         private static void AddBrush(Application app, string key, Color color)

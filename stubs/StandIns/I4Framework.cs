@@ -15,6 +15,7 @@ namespace I4Framework.Define
     public enum MessageType
     {
         ToMain,
+        FromMain,
     }
 
     public enum LogStatus
@@ -78,15 +79,18 @@ namespace I4Framework
         }
 
         /// <summary>
-        /// Calls OnFrameworkMessageEx on each object registered under the group, on this thread.
+        /// Calls OnFrameworkMessageEx on each object registered under the group, on this thread. A
+        /// group "name -argument" goes to those registered under "name", who get the whole group.
         /// </summary>
         public static void SendMessage(object sender, MessageType type, object data, string group)
         {
             object[] targets;
+            int argument = group.IndexOf(" -", StringComparison.Ordinal);
+            string name = argument < 0 ? group : group.Substring(0, argument);
             lock (messageTargets)
             {
                 List<object> list;
-                if (!messageTargets.TryGetValue(group, out list)) return;
+                if (!messageTargets.TryGetValue(name, out list)) return;
                 targets = list.ToArray();
             }
             foreach (object target in targets)
