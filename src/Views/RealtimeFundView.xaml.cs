@@ -173,9 +173,12 @@ namespace RealtimeFund.Views
 
         public void Dispose()
         {
-            // Only the view-model subscriptions and the framework message are removed here. The
-            // OnAccountUpdate and OnSetTopic handlers added in the constructor stay attached.
+            // The handlers the constructor attached are removed here, and auto-refresh stops without
+            // changing the saved interval.
             viewModel.UnSetServiceEvents();
+            viewModel.AutoRefreshTime = 0;
+            _orderService.OnAccountUpdate -= OnAccountUpdate;
+            _quoteService.OnSetTopic -= OnSetTopic;
             I4Framework.Func.UnRegisterMessage(this, "RealtimeFundView_ChangeColumnShowHide");
         }
 
