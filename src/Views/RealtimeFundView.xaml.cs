@@ -710,7 +710,7 @@ namespace RealtimeFund.Views
                 }
                 if (System.IO.File.Exists(user_setting_file))
                 {
-                    refeshstring = TCoreAPI.Util.ReadString("RealtimeFund", "AutoRefreshTime", refeshTime.ToString(), user_setting_file);
+                    refeshstring = TCoreAPI.Util.ReadString("RealtimeFund", "AutoRefreshTime", refeshstring, user_setting_file);
                 }
                 // When parsing fails, for example on a blank or non-numeric value, the interval
                 // falls back to 0, which means auto-refresh is off.
