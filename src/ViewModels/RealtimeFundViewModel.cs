@@ -135,7 +135,7 @@ namespace RealtimeFund.ViewModels
                 if (SelectAccountIndex >= 0) {
                     // Assumes the index lies within ListAccount; an out-of-range value throws
                     // here.
-                    ComboBoxItem cbi = ListAccount[SelectAccountIndex] as ComboBoxItem;
+                    ComboBoxItem cbi = ListAccount[SelectAccountIndex];
                     SelectTradingAccount = cbi.Tag as TradingAccount;
                 }
                 else {
@@ -202,7 +202,7 @@ namespace RealtimeFund.ViewModels
                 if (SelectCurrencyToClientIndex >= 0) {
                     // The Tag must be non-null; its ToString gives the code that is compared and
                     // saved everywhere else.
-                    ComboBoxItem cbi = ListCurrencyToClient[SelectCurrencyToClientIndex] as ComboBoxItem;
+                    ComboBoxItem cbi = ListCurrencyToClient[SelectCurrencyToClientIndex];
                     SelectCurrencyToClient = cbi.Tag.ToString();
                 }
                 else {
@@ -529,16 +529,16 @@ namespace RealtimeFund.ViewModels
             }
         }
 
-        private Visibility _vbShowFloatProfitByTradeDownpPath;
+        private Visibility _vbShowFloatProfitByTradeDownPath;
         public Visibility vbShowFloatProfitByTradeDownPath
         {
             get
             {
-                return _vbShowFloatProfitByTradeDownpPath;
+                return _vbShowFloatProfitByTradeDownPath;
             }
             set
             {
-                SetProperty(ref _vbShowFloatProfitByTradeDownpPath, value);
+                SetProperty(ref _vbShowFloatProfitByTradeDownPath, value);
             }
         }
 
@@ -568,16 +568,16 @@ namespace RealtimeFund.ViewModels
             }
         }
 
-        private Visibility _vbShowFloatProfitByDateDownpPath;
+        private Visibility _vbShowFloatProfitByDateDownPath;
         public Visibility vbShowFloatProfitByDateDownPath
         {
             get
             {
-                return _vbShowFloatProfitByDateDownpPath;
+                return _vbShowFloatProfitByDateDownPath;
             }
             set
             {
-                SetProperty(ref _vbShowFloatProfitByDateDownpPath, value);
+                SetProperty(ref _vbShowFloatProfitByDateDownPath, value);
             }
         }
 
@@ -607,16 +607,16 @@ namespace RealtimeFund.ViewModels
             }
         }
 
-        private Visibility _vbShowTotalEquityDownPathh;
+        private Visibility _vbShowTotalEquityDownPath;
         public Visibility vbShowTotalEquityDownPath
         {
             get
             {
-                return _vbShowTotalEquityDownPathh;
+                return _vbShowTotalEquityDownPath;
             }
             set
             {
-                SetProperty(ref _vbShowTotalEquityDownPathh, value);
+                SetProperty(ref _vbShowTotalEquityDownPath, value);
             }
         }
 
@@ -658,7 +658,7 @@ namespace RealtimeFund.ViewModels
         /// A System.Threading.Timer, so SearchRealtimeFund runs on thread-pool threads rather than
         /// the UI thread.
         /// </summary>
-        private Timer queryTime = null;
+        private Timer queryTimer = null;
 
         #endregion
 
@@ -778,19 +778,19 @@ namespace RealtimeFund.ViewModels
                 // being recreated.
                 if (AutoRefreshTime > 0)
                 {
-                    if (queryTime == null)
-                        queryTime = new Timer(new TimerCallback(SearchRealtimeFund), null, 0, AutoRefreshTime);
+                    if (queryTimer == null)
+                        queryTimer = new Timer(new TimerCallback(SearchRealtimeFund), null, 0, AutoRefreshTime);
                     else
-                        queryTime.Change(0, AutoRefreshTime);
+                        queryTimer.Change(0, AutoRefreshTime);
                 }
                 else
                 {
                     // Zero or a negative value stops polling and releases the timer, so a later
                     // positive value creates a new one.
-                    if (queryTime != null)
+                    if (queryTimer != null)
                     {
-                        queryTime.Dispose();
-                        queryTime = null;
+                        queryTimer.Dispose();
+                        queryTimer = null;
                     }
                 }
             }
@@ -1156,12 +1156,12 @@ namespace RealtimeFund.ViewModels
             {
                 // Requires SelectAccountIndex to lie within ListAccount; -1 throws, the error is
                 // traced, and the previous ids stay in place.
-                ComboBoxItem cbi = ListAccount[SelectAccountIndex] as ComboBoxItem;
-                TradingAccount tracAccount = cbi.Tag as TradingAccount;
+                ComboBoxItem cbi = ListAccount[SelectAccountIndex];
+                TradingAccount tradingAccount = cbi.Tag as TradingAccount;
                 // These ids drive every later query and the check on pushed data;
                 // SelectAccountIndex does not set them.
-                _AccountId = tracAccount.AccountId;
-                _BrokerID = tracAccount.BrokerId;
+                _AccountId = tradingAccount.AccountId;
+                _BrokerID = tradingAccount.BrokerId;
             }
             catch(Exception ex)
             {
