@@ -397,8 +397,7 @@ namespace RealtimeFund.Views
         {
             try
             {
-                ColumnSettingWindowView columnSettingWindowView = null;
-                columnSettingWindowView = new ColumnSettingWindowView(this);
+                ColumnSettingWindowView columnSettingWindowView = new ColumnSettingWindowView(this);
                 columnSettingWindowView.ShowDialog();
             }
             catch (Exception ex)
@@ -449,8 +448,7 @@ namespace RealtimeFund.Views
             // Later Loaded events reuse the same items and their tick state.
             if (list_menuItem.Count == 0)
             {
-                System.Windows.Controls.MenuItem menuItem = null;
-                menuItem = new System.Windows.Controls.MenuItem();
+                System.Windows.Controls.MenuItem menuItem = new System.Windows.Controls.MenuItem();
                 list_menuItem.Add(menuItem);
                 menuItem.IsCheckable = true;
                 menuItem.StaysOpenOnClick = true;
@@ -697,32 +695,32 @@ namespace RealtimeFund.Views
 
                 // The default interval is 0, which means auto-refresh is off until some setting
                 // says otherwise.
-                int refeshTime = 0;
-                string refeshstring = refeshTime.ToString();
-                string refeshTimeList = "3000,5000,10000";
+                int defaultRefreshTime = 0;
+                string refreshTimeString = defaultRefreshTime.ToString();
+                string refreshTimeListString = "3000,5000,10000";
                 // AutoRefreshTimeList is read from the default file only, so users cannot change
                 // the list of choices. AutoRefreshTime is read from the default file first and
                 // then from the user file, so a value in the user file wins.
                 if (System.IO.File.Exists(user_setting_default_file))
                 {
-                    refeshstring = TCoreAPI.Util.ReadString("RealtimeFund", "AutoRefreshTime", refeshTime.ToString(), user_setting_default_file);
-                    refeshTimeList = TCoreAPI.Util.ReadString("RealtimeFund", "AutoRefreshTimeList", "3000,5000,10000", user_setting_default_file);
+                    refreshTimeString = TCoreAPI.Util.ReadString("RealtimeFund", "AutoRefreshTime", defaultRefreshTime.ToString(), user_setting_default_file);
+                    refreshTimeListString = TCoreAPI.Util.ReadString("RealtimeFund", "AutoRefreshTimeList", "3000,5000,10000", user_setting_default_file);
                 }
                 if (System.IO.File.Exists(user_setting_file))
                 {
-                    refeshstring = TCoreAPI.Util.ReadString("RealtimeFund", "AutoRefreshTime", refeshstring, user_setting_file);
+                    refreshTimeString = TCoreAPI.Util.ReadString("RealtimeFund", "AutoRefreshTime", refreshTimeString, user_setting_file);
                 }
                 // When parsing fails, for example on a blank or non-numeric value, the interval
                 // falls back to 0, which means auto-refresh is off.
-                int refeshtime = refeshTime;
-                if (!int.TryParse(refeshstring, out refeshtime)) refeshtime = refeshTime;
+                int refreshTime = defaultRefreshTime;
+                if (!int.TryParse(refreshTimeString, out refreshTime)) refreshTime = defaultRefreshTime;
                 // A stored interval between 1 and 499 ms is treated as too fast: it is replaced by
                 // 5000 and written back to the user file so the bad value does not come back on
                 // the next load. Zero is kept, since zero means auto-refresh is off.
-                if (refeshtime > 0 && refeshtime < 500)
+                if (refreshTime > 0 && refreshTime < 500)
                 {
-                    refeshtime = 5000;
-                    TCoreAPI.Util.WriteString("RealtimeFund", "AutoRefreshTime", refeshtime.ToString(), user_setting_file);
+                    refreshTime = 5000;
+                    TCoreAPI.Util.WriteString("RealtimeFund", "AutoRefreshTime", refreshTime.ToString(), user_setting_file);
                 }
                 else
                 {
@@ -732,49 +730,49 @@ namespace RealtimeFund.Views
                     string isenable = TCoreAPI.Util.ReadString("RealtimeFund", "EnableAutoRefresh", "0", user_setting_file);
                     if (isenable == "1")
                     {
-                        refeshtime = 5000;
-                        TCoreAPI.Util.WriteString("RealtimeFund", "AutoRefreshTime", refeshtime.ToString(), user_setting_file);
+                        refreshTime = 5000;
+                        TCoreAPI.Util.WriteString("RealtimeFund", "AutoRefreshTime", refreshTime.ToString(), user_setting_file);
                     }
                 }
                 // Writing null for EnableAutoRefresh clears that key, so the flag is applied once
                 // and every later load relies on AutoRefreshTime alone.
                 TCoreAPI.Util.WriteString("RealtimeFund", "EnableAutoRefresh", null, user_setting_file);
 
-                viewModel.AutoRefreshTime = refeshtime;
+                viewModel.AutoRefreshTime = refreshTime;
 
                 item_autoRefresh = new MenuItem();
                 list_menuItem2.Add(item_autoRefresh);
-                if (refeshtime == 0)
+                if (refreshTime == 0)
                     item_autoRefresh.Header = I4Framework.Func.GetResource("RealtimeFund.AutoRefresh", "自动更新 ([SEC])").ToString().Replace("[SEC]", I4Framework.Func.GetResource("RealtimeFund.Disable", "不启用").ToString());
                 else
-                    item_autoRefresh.Header = I4Framework.Func.GetResource("RealtimeFund.AutoRefresh", "自动更新 ([SEC])").ToString().Replace("[SEC]", ((decimal)refeshtime / 1000).ToString() + " " + I4Framework.Func.GetResource("RealtimeFund.Second", "秒").ToString());
+                    item_autoRefresh.Header = I4Framework.Func.GetResource("RealtimeFund.AutoRefresh", "自动更新 ([SEC])").ToString().Replace("[SEC]", ((decimal)refreshTime / 1000).ToString() + " " + I4Framework.Func.GetResource("RealtimeFund.Second", "秒").ToString());
 
                 // Each comma-separated entry becomes one submenu choice, with its Tag set to the
                 // raw text. An entry that does not parse is shown as 0 seconds, but its Tag keeps
                 // the raw text.
-                List<string> refreshtimelist = refeshTimeList.Split(',').ToList<string>();
+                List<string> refreshtimelist = refreshTimeListString.Split(',').ToList<string>();
                 MenuItem menuItem_none = new MenuItem();
                 menuItem_none.StaysOpenOnClick = true;
                 menuItem_none.IsCheckable = true;
                 menuItem_none.Tag = "0";
                 menuItem_none.Header = I4Framework.Func.GetResource("RealtimeFund.Disable", "不启用").ToString();
-                if (refeshtime == 0) menuItem_none.IsChecked = true;
+                if (refreshTime == 0) menuItem_none.IsChecked = true;
                 item_autoRefresh.Items.Add(menuItem_none);
                 menuItem_none.Click += Item_second_Click;
 
-                foreach (string sssec in refreshtimelist)
+                foreach (string strTime in refreshtimelist)
                 {
                     MenuItem menuItem_second = new MenuItem();
                     menuItem_second.StaysOpenOnClick = true;
                     menuItem_second.IsCheckable = true;
-                    menuItem_second.Tag = sssec;
+                    menuItem_second.Tag = strTime;
                     int time = 0;
-                    int.TryParse(sssec, out time);
+                    int.TryParse(strTime, out time);
                     menuItem_second.Header = ((decimal)time / 1000).ToString() + " " + I4Framework.Func.GetResource("RealtimeFund.Second", "秒").ToString();
                     // The match is on exact text, so a list entry such as " 5000" with a space
                     // does not tick the current interval. In that case only the header shows which
                     // interval is active.
-                    if (sssec == refeshtime.ToString()) menuItem_second.IsChecked = true;
+                    if (strTime == refreshTime.ToString()) menuItem_second.IsChecked = true;
                     item_autoRefresh.Items.Add(menuItem_second);
                     menuItem_second.Click += Item_second_Click;
                 }
@@ -804,12 +802,12 @@ namespace RealtimeFund.Views
                     {
                         if (mi != item) mi.IsChecked = false;
                     }
-                    int refeshTime = 0;
+                    int refreshTime = 0;
                     // The interval comes from the Tag, not from the Header. "0" (disable) sets
                     // AutoRefreshTime to zero, and a Tag that does not parse also turns into 0.
-                    int.TryParse(item.Tag.ToString(), out refeshTime);
-                    viewModel.AutoRefreshTime = refeshTime;
-                    TCoreAPI.Util.WriteString("RealtimeFund", "AutoRefreshTime", refeshTime.ToString(), user_setting_file);
+                    int.TryParse(item.Tag.ToString(), out refreshTime);
+                    viewModel.AutoRefreshTime = refreshTime;
+                    TCoreAPI.Util.WriteString("RealtimeFund", "AutoRefreshTime", refreshTime.ToString(), user_setting_file);
                 }
             }
         }
