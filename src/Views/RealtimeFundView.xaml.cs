@@ -320,7 +320,7 @@ namespace RealtimeFund.Views
                 if ((cbMode.SelectedItem as ComboBoxItem).Content.ToString() == I4Framework.Func.GetResource("RealtimeFund.cbMode.k02", null).ToString())
                 {
                     btnQuery.Visibility = Visibility.Visible;
-                    viewModel._Mode = 1;
+                    viewModel._Mode = (int)ViewModels.MarginDataType.Query;
                     // In on-demand mode the live subscriptions are dropped and one query runs at
                     // once. After that, data only comes from the query button.
                     if (viewModel._IsSetServiceEvents) viewModel.UnSetServiceEvents();
@@ -329,7 +329,7 @@ namespace RealtimeFund.Views
                 else
                 {
                     btnQuery.Visibility = Visibility.Hidden;
-                    viewModel._Mode = 0;
+                    viewModel._Mode = (int)ViewModels.MarginDataType.RealTime;
                     // Switching back to live mode subscribes again, but does not fetch straight
                     // away; data arrives with the next service event.
                     if (!viewModel._IsSetServiceEvents) viewModel.SetServiceEvents();
