@@ -59,26 +59,26 @@ namespace RealtimeFund.Views
                     // Adds run in display order. A row is checked only when its setting is exactly
                     // "1"; "0", null or any other value leaves it unchecked. The captions use an
                     // empty fallback, so a missing resource gives an empty Name.
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k02", "")).ToString(), (RealtimeFundView.setting_Mode == "1") ? true : false, "Mode"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k03", "")).ToString(), (RealtimeFundView.setting_EndingBalance == "1") ? true : false, "EndingBalance"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k04", "")).ToString(), (RealtimeFundView.setting_GrossPL == "1") ? true : false, "GrossPL"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k21", "")).ToString(), (RealtimeFundView.setting_FloatProfitByTrade == "1") ? true : false, "FloatProfitByTrade"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k22", "")).ToString(), (RealtimeFundView.setting_FloatProfitByDate == "1") ? true : false, "FloatProfitByDate"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k06", "")).ToString(), (RealtimeFundView.setting_Commissions == "1") ? true : false, "Commissions"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.EstCommission", "")).ToString(), (RealtimeFundView.setting_EstCommission == "1") ? true : false, "EstCommission"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k07", "")).ToString(), (RealtimeFundView.setting_FrozenCommission == "1") ? true : false, "FrozenCommission"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k08", "")).ToString(), (RealtimeFundView.setting_OptionPremium == "1") ? true : false, "OptionPremium"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k10", "")).ToString(), (RealtimeFundView.setting_CurrMargin == "1") ? true : false, "CurrMargin"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k11", "")).ToString(), (RealtimeFundView.setting_FrozenMargin == "1") ? true : false, "FrozenMargin"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k12", "")).ToString(), (RealtimeFundView.setting_Deposit == "1") ? true : false, "Deposit"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k13", "")).ToString(), (RealtimeFundView.setting_Withdraw == "1") ? true : false, "Withdraw"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k14", "")).ToString(), (RealtimeFundView.setting_ExcessEquity == "1") ? true : false, "ExcessEquity"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k15", "")).ToString(), (RealtimeFundView.setting_TotalEquity == "1") ? true : false, "TotalEquity"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k16", "")).ToString(), (RealtimeFundView.setting_Risk == "1") ? true : false, "Risk"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k17", "")).ToString(), (RealtimeFundView.setting_MarketPremium == "1") ? true : false, "MarketPremium"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k18", "")).ToString(), (RealtimeFundView.setting_GrossOptionPL == "1") ? true : false, "GrossOptionPL"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k19", "")).ToString(), (RealtimeFundView.setting_OptionPremiumCoin == "1") ? true : false, "OptionPremiumCoin"));
-                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData((I4Framework.Func.GetResource("RealtimeFund.Title.k20", "")).ToString(), (RealtimeFundView.setting_FrozenCash == "1") ? true : false, "FrozenCash"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k02", "").ToString(), RealtimeFundView.setting_Mode == "1", "Mode"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k03", "").ToString(), RealtimeFundView.setting_EndingBalance == "1", "EndingBalance"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k04", "").ToString(), RealtimeFundView.setting_GrossPL == "1", "GrossPL"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k21", "").ToString(), RealtimeFundView.setting_FloatProfitByTrade == "1", "FloatProfitByTrade"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k22", "").ToString(), RealtimeFundView.setting_FloatProfitByDate == "1", "FloatProfitByDate"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k06", "").ToString(), RealtimeFundView.setting_Commissions == "1", "Commissions"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.EstCommission", "").ToString(), RealtimeFundView.setting_EstCommission == "1", "EstCommission"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k07", "").ToString(), RealtimeFundView.setting_FrozenCommission == "1", "FrozenCommission"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k08", "").ToString(), RealtimeFundView.setting_OptionPremium == "1", "OptionPremium"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k10", "").ToString(), RealtimeFundView.setting_CurrMargin == "1", "CurrMargin"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k11", "").ToString(), RealtimeFundView.setting_FrozenMargin == "1", "FrozenMargin"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k12", "").ToString(), RealtimeFundView.setting_Deposit == "1", "Deposit"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k13", "").ToString(), RealtimeFundView.setting_Withdraw == "1", "Withdraw"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k14", "").ToString(), RealtimeFundView.setting_ExcessEquity == "1", "ExcessEquity"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k15", "").ToString(), RealtimeFundView.setting_TotalEquity == "1", "TotalEquity"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k16", "").ToString(), RealtimeFundView.setting_Risk == "1", "Risk"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k17", "").ToString(), RealtimeFundView.setting_MarketPremium == "1", "MarketPremium"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k18", "").ToString(), RealtimeFundView.setting_GrossOptionPL == "1", "GrossOptionPL"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k19", "").ToString(), RealtimeFundView.setting_OptionPremiumCoin == "1", "OptionPremiumCoin"));
+                    ColumnSettingWindowViewModel.colDatas.Add(new ColumnData(I4Framework.Func.GetResource("RealtimeFund.Title.k20", "").ToString(), RealtimeFundView.setting_FrozenCash == "1", "FrozenCash"));
                 }
             }
             catch (Exception ex)
